@@ -132,6 +132,7 @@ namespace ZenmeVan
                         if (_inputFieldName.text.Length < 2)
                         {
                             TextMessageOnGameSettings.text = "Please insert Rotor name...";
+                            return;
                         }
                         else
                         {
@@ -169,8 +170,7 @@ namespace ZenmeVan
                             }
                         }
 
-                        // Also reached when the name is too short. In that case the entered text
-                        // and the current rotor count are still stored.
+                        // Stores the entered text and the rotor count.
                         currentCompleteSlotMachineData.numberOfSlots = currentNumberOfRotors;
                         currentCompleteSlotMachineData.completeSlotName = _inputFieldName.text;
                     }

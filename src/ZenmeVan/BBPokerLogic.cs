@@ -389,7 +389,7 @@ namespace ZenmeVan
             int startingCheck = (int)tmpList[0].y;
             if (startingCheck > 9)
             {
-
+                startingCheck = 0;
             }
             else
             {

@@ -234,9 +234,9 @@ namespace ZenmeVan{
 		public IEnumerator executeEjectCoins(GameObject coin, int numberToEject, float timeRate){
 			for (int i = 0; i < numberToEject; i++) 
 			{
-				// The integer overload excludes the upper bound, so only spawn points 0 and 1 are
-				// ever used.
-				int pos = UnityEngine.Random.Range (0, 2);
+				// The integer overload excludes the upper bound, so 0 to 2 picks any of the three
+				// spawn points.
+				int pos = UnityEngine.Random.Range (0, 3);
 				GameObject _coin = Instantiate (coin, coinsSpawnPositions [pos].position, coin.transform.rotation);
 				// Each coin destroys itself after six seconds.
 				Destroy (_coin, 6f);

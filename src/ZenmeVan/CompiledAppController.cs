@@ -471,11 +471,11 @@ namespace ZenmeVan
 				tmpBody[3] = "Create Shooting Game : https://www.slotmaker.example/gamemakerslotmachine";
 				tmpBody[4] = "GallaDex Site : https://www.slotmaker.example";
 				tmpBody[5] = "GallaDex Support : https://www.slotmaker.example/contact";
-				yield return BBFinalSendEMail.sendEMailPhp(mailTo, "Got Compiled Request Success For Game : " + gameName , tmpBody, null, null, null, null);
+				yield return BBFinalSendEMail.sendEMailPhp(mailTo, "Got Compiled Request Fail For Game : " + gameName , tmpBody, null, null, null, null);
 
 				yield return new WaitForEndOfFrame();
 
-				yield return BBFinalSendEMail.sendEMailPhp("owner@mail.example", "Got Compiled Request Success For Game : " + gameName , tmpBody, null, null, null, null);
+				yield return BBFinalSendEMail.sendEMailPhp("owner@mail.example", "Got Compiled Request Fail For Game : " + gameName , tmpBody, null, null, null, null);
 				
 			}
 		}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace ZenmeVan
+{
+    public class BBSoundController : MonoBehaviour
+    {
+        public AudioClip rolling;
+        public AudioClip Roll_stop;
+    }
+}
