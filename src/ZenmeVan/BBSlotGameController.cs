@@ -61,6 +61,7 @@ namespace ZenmeVan
         {
             results[rotorIndex] = name;
             stoppedRotors++;
+            Debug.Log("Slot rotor " + rotorIndex + " stopped on : " + name);
             if (stoppedRotors < rotorsList.Length)
             {
                 return;
@@ -92,7 +93,7 @@ namespace ZenmeVan
 
         void payWin(int win)
         {
-            Debug.Log("Slot result : " + string.Join(", ", results) + " win : " + win);
+            Debug.Log("Slot win : " + win);
             PlayerPrefs.SetFloat("PLAYER_CASH", PlayerPrefs.GetFloat("PLAYER_CASH") + win);
             if (win > 0)
             {
