@@ -38,11 +38,13 @@ namespace SlotMaker.Tests
         /// <summary>Runs typed commands and returns what the game logged meanwhile.</summary>
         protected string Run(params string[] commands)
         {
+            return Logged(() => commands.ToList().ForEach(Host.Run));
+        }
+
+        protected string Logged(Action action)
+        {
             int from = log.GetStringBuilder().Length;
-            foreach (string command in commands)
-            {
-                Host.Run(command);
-            }
+            action();
             return log.ToString().Substring(from);
         }
 
