@@ -39,7 +39,7 @@ namespace SlotMakerHost
             SceneManager.AddScene("CreateSlotScene", CreateSlotScene);
             SceneManager.AddScene("BaseSceneChooseSlot", BaseSceneChooseSlot);
             SceneManager.AddScene("compiledAppScene", CompiledAppScene);
-            SceneManager.AddScene("NewInAppScene", () => { });
+            SceneManager.AddScene("NewInAppScene", ScreenShoot);
             SceneManager.AddScene("CompiledGameMenu", CompiledGameMenu);
         }
 
