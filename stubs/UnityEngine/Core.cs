@@ -40,11 +40,6 @@ namespace UnityEngine
         {
             EngineHost.destroys.Add((obj, EngineHost.time + t));
         }
-
-        public override string ToString()
-        {
-            return name + " (" + GetType().Name + ")";
-        }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
