@@ -94,7 +94,7 @@ namespace SlotMakerHost
                     return;
                 default:
                     string name = args[0] == "click" || args[0] == "enter" || args[0] == "exit" ? rest : target;
-                    GameObject go = Find(name);
+                    GameObject go = Find(name) ?? (args[0] == "drag" ? PaletteSymbol(name) : null);
                     if (go == null)
                     {
                         Console.WriteLine("No active object named " + name);
@@ -164,6 +164,13 @@ namespace SlotMakerHost
                     Console.WriteLine("Unknown command " + command);
                     break;
             }
+        }
+
+        /// <summary>The palette symbol that shows a sprite, as a player picks the picture they see.</summary>
+        static GameObject PaletteSymbol(string sprite)
+        {
+            return EngineHost.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.transform.parent != null
+                && g.transform.parent.name.StartsWith("PanelToDragSpritesContainer_") && g.GetComponent<Image>()?.sprite?.name == sprite);
         }
 
         /// <summary>What a player would see of an object.</summary>

@@ -22,7 +22,8 @@ namespace SlotMakerHost
         public static readonly string[] cards = Enumerable.Range(1, 13).SelectMany(v => new[] { "hearts", "diam", "clovers", "pikes" }.Select(s => v + "_" + s)).ToArray();
         public static readonly string[] fruits = { "cherry", "lemon", "orange", "plum", "grape", "melon" };
         public static readonly string[] signs = { "seven", "bar", "bell", "star", "crown" };
-        public static readonly string[] gems = { "ruby", "emerald", "sapphire", "pearl" };
+        /// <summary>Palette 4 shows symbols of the other three, since a load finds a symbol in palettes 1 to 3 only.</summary>
+        public static readonly string[] mixed = { "1_hearts", "13_pikes", "cherry", "melon", "seven", "crown" };
 
         public static void Register()
         {
@@ -222,13 +223,14 @@ namespace SlotMakerHost
             Buttons(c.panelUserGuide, go, "ButtonCloseHelpPanel");
             Make("ContentCreatedassetDataRoot", canvas);
             Make("trash", canvas);
-            string[][] palettes = { cards, fruits, signs, gems };
+            string[][] palettes = { cards, fruits, signs, mixed };
             for (int p = 0; p < palettes.Length; p++)
             {
                 GameObject palette = Make("PanelToDragSpritesContainer_" + (p + 1), canvas);
                 foreach (string symbol in palettes[p])
                 {
-                    GameObject item = Make(symbol, palette);
+                    // Every palette symbol is named "propImage", as the copy a drag leaves behind.
+                    GameObject item = Make("propImage", palette);
                     item.AddComponent<Image>().sprite = Resources.Load<Sprite>(symbol);
                     item.AddComponent<CanvasGroup>();
                     item.AddComponent<BBDragHandler>();

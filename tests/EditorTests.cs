@@ -13,6 +13,7 @@ namespace SlotMaker.Tests
         static Transform Position(int k, int rotor) { return Host.Find("SlotRotorPos (" + k + "_" + rotor + ")").transform; }
         static Slider PaySlider(int row, int got) { return Get<Slider>("CreatePayTableDataItem (" + row + ")/SliderPayValueGot (" + got + ")"); }
         static int[] PayRow(int row) { return Enumerable.Range(1, 5).Select(k => (int)PaySlider(row, k).value).ToArray(); }
+        static string[] Symbols(int rotors) { return Enumerable.Range(0, rotors).SelectMany(r => Enumerable.Range(0, 20).Select(k => Position(k, r).GetChild(0).GetComponent<Image>().sprite.name)).ToArray(); }
 
         void CreateRotors(string name, int rotors, bool random = false)
         {
@@ -60,13 +61,12 @@ namespace SlotMaker.Tests
             StartWithNick();
             CreateRotors("Reels", 1);
             Run("toggle ToggleDisableSetPayTableValue on", "drag cherry \"SlotRotorPos (4_0)\"");
-            Assert.Equal("cherry", Position(4, 0).Find("cherry(4_0)").GetComponent<Image>().sprite.name);
-            Assert.Equal("cherry", Get<Image>("PanelToDragSpritesContainer_2/propImage").sprite.name);
+            Assert.Equal("cherry", Position(4, 0).Find("propImage(4_0)").GetComponent<Image>().sprite.name);
             Assert.False(Active("PanelSettSingleSlot"));
             Run("drag lemon trash");
-            Assert.False(Active("lemon"));
-            Assert.Equal(new[] { "orange", "plum", "grape", "melon", "propImage", "propImage" },
-                Enumerable.Range(0, 6).Select(i => Host.Find("PanelToDragSpritesContainer_2").transform.GetChild(i).name));
+            Assert.Single(EngineHost.SceneObjects(), g => g.GetComponent<Image>()?.sprite?.name == "lemon");
+            Assert.Equal(new[] { "orange", "plum", "grape", "melon", "cherry", "lemon" },
+                Enumerable.Range(0, 6).Select(i => Host.Find("PanelToDragSpritesContainer_2").transform.GetChild(i).GetComponent<Image>().sprite.name));
         }
 
         [Fact]
@@ -81,7 +81,7 @@ namespace SlotMaker.Tests
             Assert.Equal(new[] { 0, 5, 40, 0, 0 }, PayRow(2));
             Assert.Equal("40", TextOf("CreatePayTableDataItem (2)/SliderPayValueGot (3)/TextSliderValue"));
             Assert.Equal("2", TextOf("TextPayTableSavedNumber"));
-            Run("drag propImage \"SlotRotorPos (7_0)\"", "type InputFieldGot_1 9", "click ButtonSavePanelSettSingleSlot");
+            Run("drag cherry \"SlotRotorPos (7_0)\"", "type InputFieldGot_1 9", "click ButtonSavePanelSettSingleSlot");
             Assert.Equal(new int[5], PayRow(7));
             Assert.Equal("2", TextOf("TextPayTableSavedNumber"));
 
@@ -108,33 +108,46 @@ namespace SlotMaker.Tests
         public void SaveNeedsEveryPositionFilled_ThenWritesTheLayoutThatLoadReadsBack()
         {
             StartWithNick();
-            CreateRotors("Reels", 2);
-            Run("toggle ToggleDisableSetPayTableValue on", "drag cherry \"SlotRotorPos (0_0)\"", "click ButtonSaveRotor");
+            CreateRotors("Reels", 1);
+            Run("drag cherry \"SlotRotorPos (0_0)\"", "type InputFieldGot_3 40", "click ButtonSavePanelSettSingleSlot", "toggle ToggleDisableSetPayTableValue on");
+            Run(Enumerable.Range(1, 18).Select(k => "drag " + Scenes.signs[k % 5] + " \"SlotRotorPos (" + k + "_0)\"").ToArray());
+            Run("click ButtonSaveRotor");
             Assert.Equal("ERROR : Some Rotors Image Result Empty...", TextOf("TextMessageOnGameSettings"));
             Assert.Empty(SlotFiles());
 
-            Run("click ButtonReload");
-            CreateRotors("Reels", 2, true);
-            Run("drag cherry \"SlotRotorPos (0_0)\"", "type InputFieldGot_3 40", "click ButtonSavePanelSettSingleSlot",
-                "click ButtonOnSlotContainerImageUp_1", "click ButtonPersonalImage_3", "type InputFieldImageSize_X 2.5", "type InputFieldImageSize_Y 4");
-            Assert.Equal("personalImage_3", Get<RawImage>("SlotRotorPosImageAbove_1").texture.name);
-            string[] symbols = Enumerable.Range(0, 2).SelectMany(r => Enumerable.Range(0, 20).Select(k => Position(k, r).GetChild(Position(k, r).childCount - 1).GetComponent<Image>().sprite.name)).ToArray();
+            Run("drag 13_pikes \"SlotRotorPos (19_0)\"", "click ButtonOnSlotContainerImageUp_0", "click ButtonPersonalImage_3", "type InputFieldImageSize_X 2.5", "type InputFieldImageSize_Y 4");
+            Assert.Equal("personalImage_3", Get<RawImage>("SlotRotorPosImageAbove_0").texture.name);
+            string[] symbols = Symbols(1);
             Run("click ButtonSaveRotor");
             string file = Path.GetFileName(Assert.Single(SlotFiles()));
-            Assert.Matches("^SlotData_Bob_[0-9a-f]{32}_Reels_2$", file);
+            Assert.Matches("^SlotData_Bob_[0-9a-f]{32}_Reels_1$", file);
             string[] lines = File.ReadAllLines(Path.Combine(dataPath, file));
             Assert.Contains("#PAYTABLE_VAL_0_Got3=40#", lines);
             Assert.Contains("#ROTOR_COLOR=FFFFFF#", lines);
-            Assert.Contains("#IMG_SIZE_1_19_=(2.5, 4.0)#", lines);
-            Assert.Contains("#PERSONAL_IMG_ABOVE_1_=personalImage_3#", lines);
-            Assert.Contains("#PERSONAL_IMG_BELOW_1_=NULL#", lines);
-            Assert.Contains("#ROTOR_DATA_1_19_=" + symbols[39] + "#", lines);
+            Assert.Contains("#IMG_SIZE_0_19_=(2.5, 4.0)#", lines);
+            Assert.Contains("#PERSONAL_IMG_ABOVE_0_=personalImage_3#", lines);
+            Assert.Contains("#PERSONAL_IMG_BELOW_0_=NULL#", lines);
+            Assert.Contains("#ROTOR_DATA_0_0_=cherry#", lines);
+            Assert.Contains("#ROTOR_DATA_0_19_=13_pikes#", lines);
 
             Run("click Load_" + file);
-            Assert.Equal(symbols, Enumerable.Range(0, 2).SelectMany(r => Enumerable.Range(0, 20).Select(k => Position(k, r).GetChild(0).GetComponent<Image>().sprite.name)));
+            Assert.Equal(symbols, Symbols(1));
             Assert.Equal(40, (int)PaySlider(0, 3).value);
-            Assert.Equal("personalImage_3", Get<RawImage>("SlotRotorPosImageAbove_1").texture.name);
+            Assert.Equal("personalImage_3", Get<RawImage>("SlotRotorPosImageAbove_0").texture.name);
             Assert.Equal("2.5", Get<InputField>("InputFieldImageSize_X").text);
+        }
+
+        [Fact]
+        public void ALayoutFilledFromPalette4LoadsBackWhole()
+        {
+            StartWithNick();
+            Run("click ButtonManageSlots", "type InputFieldGameName Mixed", "select DropdownNumberOfRotors 1", "toggle ToggleAddRandomImagesOnCreate on",
+                "select DropdownAddRandomImages 3", "click ButtonCreateRotor");
+            string[] symbols = Symbols(2);
+            Assert.All(symbols, s => Assert.Contains(s, Scenes.mixed));
+            Run("click ButtonSaveRotor");
+            Run("click Load_" + Path.GetFileName(Assert.Single(SlotFiles())));
+            Assert.Equal(symbols, Symbols(2));
         }
 
         [Fact]
@@ -157,9 +170,9 @@ namespace SlotMaker.Tests
         public void LoadRestoresTheLayoutWithoutMixingPositions1And11_DeleteRemovesFileAndRow()
         {
             StartWithNick();
-            Dictionary<string, int[]> pays = Scenes.fruits.Concat(Scenes.signs).Concat(new[] { "ruby" }).ToDictionary(s => s, s => new int[5]);
+            Dictionary<string, int[]> pays = Scenes.fruits.Concat(Scenes.signs).Concat(new[] { "1_hearts" }).ToDictionary(s => s, s => new int[5]);
             pays["lemon"] = new[] { 0, 5, 40, 0, 0 };
-            pays["ruby"] = new[] { 0, 0, 90, 0, 0 };
+            pays["1_hearts"] = new[] { 0, 0, 90, 0, 0 };
             string file = WriteLayout("Fruity", 3, (r, k) => k == 11 ? "bell" : Scenes.fruits[k % 6], pays, "#ISMOBILEMODE=True#", "#IMG_SIZE_0_1_=(1.5, 2.0)#", "#ROTOR_COLOR=FF8000#");
             Run("click ButtonManageSlots", "click Load_" + file);
             Assert.Equal(new[] { true, true, true, false, false }, Enumerable.Range(0, 5).Select(r => Active("RotorRoot_" + r)));
