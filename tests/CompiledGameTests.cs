@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using SlotMakerHost;
@@ -28,7 +29,7 @@ namespace SlotMaker.Tests
         public void ARequestUploadsTheLayoutsStoresTheRowMailsAndTakesTheCoins_WrongFieldsOpenTheInfoMessage()
         {
             StartWithNick();
-            string layout = WriteLayout("Fruity", 1, (r, k) => "cherry", new System.Collections.Generic.Dictionary<string, int[]>());
+            string layout = WriteLayout("Fruity", 1, (r, k) => "cherry", new Dictionary<string, int[]>());
             OpenPaidArea();
             Assert.Equal(Color.green, Get<Image>("ImageCanPlayFlappy").color);
             Run("click ButtonPlayRequest");
@@ -58,7 +59,7 @@ namespace SlotMaker.Tests
         {
             StartWithNick();
             PlayerPrefs.SetFloat("PLAYER_CASH", 499f);
-            WriteLayout("Fruity", 1, (r, k) => "cherry", new System.Collections.Generic.Dictionary<string, int[]>());
+            WriteLayout("Fruity", 1, (r, k) => "cherry", new Dictionary<string, int[]>());
             OpenPaidArea();
             Assert.False(Interactable("ButtonPlayRequest"));
             Assert.Equal("Not Enough Coins To Request Compiled Game...", TextOf("TextMessageOnCommandView"));
@@ -75,7 +76,7 @@ namespace SlotMaker.Tests
         public void AFailedUploadOrRowSaysSoAndTakesNoCoins()
         {
             StartWithNick();
-            WriteLayout("Fruity", 1, (r, k) => "cherry", new System.Collections.Generic.Dictionary<string, int[]>());
+            WriteLayout("Fruity", 1, (r, k) => "cherry", new Dictionary<string, int[]>());
             OpenPaidArea();
             Directory.CreateDirectory(ServerFile("apk_buffer.txt"));
             Request();
@@ -112,7 +113,7 @@ namespace SlotMaker.Tests
         public void TheCompiledGameMenuShowsTheRequestedGame_AndWritesItsLayoutsOnlyWhenNoneExist()
         {
             StartWithNick();
-            string layout = WriteLayout("Fruity", 1, (r, k) => "cherry", new System.Collections.Generic.Dictionary<string, int[]>());
+            string layout = WriteLayout("Fruity", 1, (r, k) => "cherry", new Dictionary<string, int[]>());
             OpenPaidArea();
             Request();
             File.WriteAllText(Path.Combine(dataPath, layout), "changed");
