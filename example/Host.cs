@@ -100,7 +100,7 @@ namespace SlotMakerHost
                         Console.WriteLine("No active object named " + name);
                         return;
                     }
-                    Act(args[0], go, args[0] == "type" ? string.Join(" ", args.Skip(2)) : last);
+                    Act(args[0], go, args[0] == "type" ? string.Join(" ", args.Skip(2)) : args[0] == "drag" && args.Count == 2 ? null : last);
                     break;
             }
             Frames(5);
@@ -141,8 +141,8 @@ namespace SlotMakerHost
                     go.GetComponent<Slider>().value = float.Parse(value, CultureInfo.InvariantCulture);
                     break;
                 case "drag":
-                    GameObject onto = Find(value);
-                    if (onto == null)
+                    GameObject onto = value == null ? null : Find(value);
+                    if (onto == null && value != null)
                     {
                         Console.WriteLine("No active object named " + value);
                         return;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using SlotMakerHost;
@@ -67,6 +68,10 @@ namespace SlotMaker.Tests
             Assert.Single(EngineHost.SceneObjects(), g => g.GetComponent<Image>()?.sprite?.name == "lemon");
             Assert.Equal(new[] { "orange", "plum", "grape", "melon", "cherry", "lemon" },
                 Enumerable.Range(0, 6).Select(i => Host.Find("PanelToDragSpritesContainer_2").transform.GetChild(i).GetComponent<Image>().sprite.name));
+            Run("drag grape");
+            Assert.Single(EngineHost.SceneObjects(), g => g.GetComponent<Image>()?.sprite?.name == "grape");
+            Run("toggle ToggleDisableSetPayTableValue off", "drag plum ImageRotorColor");
+            Assert.False(Active("PanelSettSingleSlot"));
         }
 
         [Fact]
@@ -105,10 +110,10 @@ namespace SlotMaker.Tests
         }
 
         [Fact]
-        public void SaveNeedsEveryPositionFilled_ThenWritesTheLayoutThatLoadReadsBack()
+        public void SaveNeedsEveryPositionFilled_ThenWritesTheLayoutThatLoadReadsBack_UnderscoresInOwnerAndNameIncluded()
         {
-            StartWithNick();
-            CreateRotors("Reels", 1);
+            StartWithNick("Bo_b");
+            CreateRotors("My_Reels", 1);
             Run("drag cherry \"SlotRotorPos (0_0)\"", "type InputFieldGot_3 40", "click ButtonSavePanelSettSingleSlot", "toggle ToggleDisableSetPayTableValue on");
             Run(Enumerable.Range(1, 18).Select(k => "drag " + Scenes.signs[k % 5] + " \"SlotRotorPos (" + k + "_0)\"").ToArray());
             Run("click ButtonSaveRotor");
@@ -120,7 +125,7 @@ namespace SlotMaker.Tests
             string[] symbols = Symbols(1);
             Run("click ButtonSaveRotor");
             string file = Path.GetFileName(Assert.Single(SlotFiles()));
-            Assert.Matches("^SlotData_Bob_[0-9a-f]{32}_Reels_1$", file);
+            Assert.Matches("^SlotData_Bo-b_[0-9a-f]{32}_My-Reels_1$", file);
             string[] lines = File.ReadAllLines(Path.Combine(dataPath, file));
             Assert.Contains("#PAYTABLE_VAL_0_Got3=40#", lines);
             Assert.Contains("#ROTOR_COLOR=FFFFFF#", lines);
@@ -135,6 +140,7 @@ namespace SlotMaker.Tests
             Assert.Equal(40, (int)PaySlider(0, 3).value);
             Assert.Equal("personalImage_3", Get<RawImage>("SlotRotorPosImageAbove_0").texture.name);
             Assert.Equal("2.5", Get<InputField>("InputFieldImageSize_X").text);
+            Assert.Equal("Name : My-Reels", TextOf("CreatedAssetDataItem/TextRotorName"));
         }
 
         [Fact]
@@ -151,14 +157,26 @@ namespace SlotMaker.Tests
         }
 
         [Fact]
-        public void PokerLayoutSavesAndLoadsItsPayouts()
+        public void PokerLayoutSavesAndLoadsItsPayoutsAndSizes_OnACommaDecimalDevice()
         {
-            StartWithNick();
-            Run("click ButtonManageSlots", "toggle ToggleIsSlotPokerGame on", "slide SliderPayPokerFullHouse 60", "slide SliderPayPokerOnePair 2");
-            CreateRotors("Cards", 5, true);
-            Assert.Contains(Position(19, 4).GetChild(0).GetComponent<Image>().sprite.name, Scenes.cards);
-            Run("click ButtonSaveRotor");
-            Run("click Load_" + Path.GetFileName(Assert.Single(SlotFiles())));
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
+            try
+            {
+                StartWithNick();
+                Run("click ButtonManageSlots", "toggle ToggleIsSlotPokerGame on", "slide SliderPayPokerFullHouse 60", "slide SliderPayPokerOnePair 2");
+                CreateRotors("Cards", 5, true);
+                Assert.Contains(Position(19, 4).GetChild(0).GetComponent<Image>().sprite.name, Scenes.cards);
+                Run("click ButtonSaveRotor");
+                string file = Assert.Single(SlotFiles());
+                Assert.Contains("#IMG_SIZE_4_19_=(1.4, 2.1)#", File.ReadAllLines(file));
+                Run("click Load_" + Path.GetFileName(file));
+                Assert.Equal("1.4", Get<InputField>("InputFieldImageSize_X").text);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             Assert.Equal(60, Get<Slider>("SliderPayPokerFullHouse").value);
             Assert.Equal(2, Get<Slider>("SliderPayPokerOnePair").value);
             Assert.True(Get<Toggle>("ToggleIsSlotPokerGame").isOn);

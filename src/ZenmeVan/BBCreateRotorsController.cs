@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.IO;
+using System.Globalization;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 
@@ -136,9 +137,9 @@ namespace ZenmeVan
                         }
                         else
                         {
-                            // On a duplicate name the method returns here, so the rotors, pay
-                            // table and random fill below never run.
-                            if (canUseThisName(_inputFieldName.text) == false)
+                            // On a duplicate name, compared as the file name holds it, the method
+                            // returns here, so the rotors, pay table and random fill below never run.
+                            if (canUseThisName(_inputFieldName.text.Replace('_', '-')) == false)
                             {
                                 TextMessageOnGameSettings.text = "Slot Name Already Exsists...";
                                 return;
@@ -369,8 +370,8 @@ namespace ZenmeVan
                 Debug.Log ("popolateCreatedAssets -> generalSettingsData.createdRotorNames : " + s);
 
                 // The file name is "SlotData_<owner>_<id>_<name>_<rotors>", so the split gives
-                // [1]=owner, [3]=name and [4]=rotor count. An underscore inside the owner or name
-                // shifts these indices.
+                // [1]=owner, [3]=name and [4]=rotor count. The owner and name are saved without
+                // underscores, so these indices hold.
                 string[] splitted = s.Split('_');
 
                 GameObject g = GameObject.Instantiate(prefabItem) as GameObject;
@@ -1107,10 +1108,10 @@ namespace ZenmeVan
 						lastSpriteList.Add (currSprite);
 					}
 				}
-				// One size applies to every position of every rotor. float.Parse uses the current
-				// culture.
-				float last_X = float.Parse (GameObject.Find ("InputFieldImageSize_X").GetComponent<InputField> ().text);
-				float last_Y = float.Parse (GameObject.Find ("InputFieldImageSize_Y").GetComponent<InputField> ().text);
+				// One size applies to every position of every rotor. The fields hold dot-decimal
+				// text whatever the device's culture.
+				float last_X = float.Parse (GameObject.Find ("InputFieldImageSize_X").GetComponent<InputField> ().text, CultureInfo.InvariantCulture);
+				float last_Y = float.Parse (GameObject.Find ("InputFieldImageSize_Y").GetComponent<InputField> ().text, CultureInfo.InvariantCulture);
 
 
 				// Sizes under 0.5 are replaced with 1.5 on each axis.
@@ -1326,11 +1327,12 @@ namespace ZenmeVan
             }
 
             // Each save creates a new file with a fresh identifier and never overwrites an older
-            // one. The name and rotor segments are what the list and loader split on.
+            // one. The name and rotor segments are what the list and loader split on '_', so an
+            // underscore in the owner or name is written as '-'.
             string fileToUse = "SlotData_"
-                + PlayerPrefs.GetString("PlayerNickName") + "_"
+                + PlayerPrefs.GetString("PlayerNickName").Replace('_', '-') + "_"
                 + BBStaticCommon.getRandUniqueIdentifier() + "_"
-                + currentCompleteSlotMachineData.completeSlotName + "_"
+                + currentCompleteSlotMachineData.completeSlotName.Replace('_', '-') + "_"
                     + currentCompleteSlotMachineData.numberOfSlots.ToString();
 
             BBStaticCommon.saveStringList(allStaticData,
@@ -1414,8 +1416,8 @@ namespace ZenmeVan
                 }
             }
 
-			GameObject.Find ("InputFieldImageSize_X").GetComponent<InputField> ().text = v2Size.x.ToString ();
-			GameObject.Find ("InputFieldImageSize_Y").GetComponent<InputField> ().text = v2Size.y.ToString ();
+			GameObject.Find ("InputFieldImageSize_X").GetComponent<InputField> ().text = v2Size.x.ToString (CultureInfo.InvariantCulture);
+			GameObject.Find ("InputFieldImageSize_Y").GetComponent<InputField> ().text = v2Size.y.ToString (CultureInfo.InvariantCulture);
         }
 
         public void onSliderValueChange(Slider slider)

@@ -39,6 +39,12 @@ namespace ZenmeVan
             // Raycasts were disabled for the drag so the pointer could hit the slot underneath;
             // they are turned back on for the next drag.
             GetComponent<CanvasGroup>().blocksRaycasts = true;
+            // Released where no UI element is under the pointer, the symbol is removed as on trash.
+            if (eventData.pointerEnter == null)
+            {
+                Destroy(gameObject);
+                return;
+            }
             Debug.Log("OnEndDrag--------eventData.pointerEnter.name------>>> : " + eventData.pointerEnter.name + " gameObjectName : " + gameObject.name);
             // Dropping onto anything whose name contains "trash" or "Text" deletes the symbol, and
             // nothing below runs.
@@ -47,9 +53,9 @@ namespace ZenmeVan
                 Destroy(gameObject);
                 return;
             }
-            // The pay settings panel opens only for non-poker slots and only while pay table
-            // editing is enabled.
-            if (!GameObject.Find("ToggleIsSlotPokerGame").GetComponent<Toggle>().isOn && !createRotorsController.ToggleDisableSetPayTableValue.isOn)
+            // The pay settings panel opens only for non-poker slots, only while pay table
+            // editing is enabled, and only over a slot.
+            if (!GameObject.Find("ToggleIsSlotPokerGame").GetComponent<Toggle>().isOn && !createRotorsController.ToggleDisableSetPayTableValue.isOn && eventData.pointerEnter.name.IndexOf('(') != -1)
             {
                 // Drop target names carry "(a_b)". For example, "Slot(2_1)" gives
                 // paySlotIdentifier (2, 1).
@@ -70,14 +76,14 @@ namespace ZenmeVan
                 createRotorsController.PanelSettSingleSlot.GetComponent<RectTransform>().localPosition = new Vector3(createRotorsController.PanelSettSingleSlotPositions[(int)createRotorsController.paySlotIdentifier.y], createRotorsController.PanelSettSingleSlot.GetComponent<RectTransform>().localPosition.y, createRotorsController.PanelSettSingleSlot.GetComponent<RectTransform>().localPosition.z);
             }
             // Only targets with '(' in their name are slots. The symbol is reparented under the
-            // slot and gets the slot's bracket text, e.g. "Cherry" on "Slot(0_3)" becomes
-            // "Cherry(0_3)".
+            // slot and gets the slot's bracket text in place of any earlier one, e.g. "Cherry" or
+            // "Cherry(1_3)" on "Slot(0_3)" becomes "Cherry(0_3)".
             if (eventData.pointerEnter.name.IndexOf('(') != -1)
             {
                 
                 transform.SetParent(eventData.pointerEnter.transform);
 
-                transform.gameObject.name = transform.gameObject.name + "(" + getValueBetweenChar('(', ')', eventData.pointerEnter.name) + ")";                
+                transform.gameObject.name = transform.gameObject.name.Split('(')[0] + "(" + getValueBetweenChar('(', ')', eventData.pointerEnter.name) + ")";                
             }
         }
         #endregion

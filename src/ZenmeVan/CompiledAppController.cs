@@ -391,7 +391,7 @@ namespace ZenmeVan
 
 			string admobYesNo = "N";			
 			if (ToggleIntegrateAdMob.isOn) {
-				if(adMobBannerID.Length > 10 && adMobInterstitialID.Length > 10){
+				if(adMobBannerID.Length >= 10 && adMobInterstitialID.Length >= 10){
 					admobYesNo = "Y=" + adMobBannerID + "=" + adMobInterstitialID + "=" + admobTestMode.ToString() + "=" + PlayerPrefs.GetString("playerIpAddr") + "=" + Application.sandboxType.ToString() + "=" + Environment.UserName + "=SLOT";
 				}
 			} else {
