@@ -31,14 +31,14 @@ public class CompiledGameMailMenu : MonoBehaviour
 		// OPTIMIZATION ...
 		// SEE ALL FILEs In The Directory If There Are Just return;
 		
-		string[] allFiles = ZenmeVan.BBStaticCommon.getAllFileInGameDir("SlotData*");
+		string[] allFiles = BBStaticCommon.getAllFileInGameDir("SlotData*");
 		if(allFiles.Length > 0){
 			return;
 		}
 		
 		for(int i = 0; i < compiledSlotScriptableData.dataListContainer.Count; i++){
 			List<string> workList = compiledSlotScriptableData.dataListContainer[i].slotsDataList;
-			ZenmeVan.BBStaticCommon.saveStringList (workList, compiledSlotScriptableData.dataListContainer [i].filename);
+			BBStaticCommon.saveStringList (workList, compiledSlotScriptableData.dataListContainer [i].filename);
 		}
     
     	}

@@ -14,8 +14,8 @@ namespace ZenmeVan
     /// </summary>
     public class BBCreateRotorsController : MonoBehaviour
     {
-        public ZenmeVan.GeneralSettingsData generalSettingsData;
-        public ZenmeVan.CompleteSlotMachineData currentCompleteSlotMachineData;
+        public GeneralSettingsData generalSettingsData;
+        public CompleteSlotMachineData currentCompleteSlotMachineData;
         /// <summary>
         /// Indexed by rotor. The code reads indices 0 to 4 directly, so at least five entries are
         /// needed, each with 20 positions.
@@ -253,13 +253,11 @@ namespace ZenmeVan
 
             for (int i = 0; i < 20; i++)
             {
-                string propName = string.Empty;
                 // Expects the position children to still carry the partial name ending in "_" from
                 // the scene asset.
                 GameObject currGO = rotorsRootList[idx].transform.Find("Viewport/Content/PaneltableGameContainerSlot_" + idx.ToString() + "/SlotRotorPos (" + i.ToString() + "_").gameObject;
-                propName = currGO.name;
 
-                currGO.name = propName + idx.ToString() + ")";
+                currGO.name = currGO.name + idx.ToString() + ")";
             }
         }
 
@@ -374,7 +372,7 @@ namespace ZenmeVan
                 // underscores, so these indices hold.
                 string[] splitted = s.Split('_');
 
-                GameObject g = GameObject.Instantiate(prefabItem) as GameObject;
+                GameObject g = Instantiate(prefabItem);
 
                 g.transform.SetParent(contentItem.transform, false);
 
@@ -499,8 +497,7 @@ namespace ZenmeVan
                     {
                         // Removes the prefix to leave the bare file name. Deletion waits for the
                         // confirm button.
-                        string pathToDel = _go.name.Replace("Delete_", string.Empty);
-                        currentFileToDelete = pathToDel;
+                        currentFileToDelete = _go.name.Replace("Delete_", string.Empty);
                         paneleInfoMessage.SetActive(true);
                     }
                     break;
@@ -799,9 +796,7 @@ namespace ZenmeVan
 
                     // A row without a sprite has an empty name. Whatever Resources.Load returns
                     // for it is stored as is.
-                    Sprite tmpSp = Resources.Load<Sprite>(s_retVal);
-
-                    currentCompleteSlotMachineData.payTableData[i]._sprite = tmpSp;
+                    currentCompleteSlotMachineData.payTableData[i]._sprite = Resources.Load<Sprite>(s_retVal);
                 }
             }
 
@@ -825,8 +820,7 @@ namespace ZenmeVan
                             // "NULL" marks an empty position, which is left as null.
                             if (tmpRetV[1] != "NULL")
                             {
-                                Sprite s_1 = (Sprite)Resources.Load(tmpRetV[1], typeof(Sprite));
-                                currentGameDataScriptableList[i].spritesList[k] = s_1;
+                                currentGameDataScriptableList[i].spritesList[k] = (Sprite)Resources.Load(tmpRetV[1], typeof(Sprite));
                             }
 
                             break;
@@ -990,27 +984,27 @@ namespace ZenmeVan
                         switch (k)
                         {
                             case 1:
-                                s.value = (float)currentCompleteSlotMachineData.payTableData[i].got_1;
+                                s.value = currentCompleteSlotMachineData.payTableData[i].got_1;
                                 if (s.value > 0)
                                     usedPayTableCounter++;
                                 break;
                             case 2:
-                                s.value = (float)currentCompleteSlotMachineData.payTableData[i].got_2;
+                                s.value = currentCompleteSlotMachineData.payTableData[i].got_2;
                                 if (s.value > 0)
                                     usedPayTableCounter++;
                                 break;
                             case 3:
-                                s.value = (float)currentCompleteSlotMachineData.payTableData[i].got_3;
+                                s.value = currentCompleteSlotMachineData.payTableData[i].got_3;
                                 if (s.value > 0)
                                     usedPayTableCounter++;
                                 break;
                             case 4:
-                                s.value = (float)currentCompleteSlotMachineData.payTableData[i].got_4;
+                                s.value = currentCompleteSlotMachineData.payTableData[i].got_4;
                                 if (s.value > 0)
                                     usedPayTableCounter++;
                                 break;
                             case 5:
-                                s.value = (float)currentCompleteSlotMachineData.payTableData[i].got_5;
+                                s.value = currentCompleteSlotMachineData.payTableData[i].got_5;
                                 if (s.value > 0)
                                     usedPayTableCounter++;
                                 break;
@@ -1372,7 +1366,7 @@ namespace ZenmeVan
                         {
                             if (bb.gameObject.GetComponent<Image>().sprite.texture.name == getImName)
                             {
-                                GameObject go = (GameObject)Instantiate(bb.gameObject, bb.transform.position, bb.transform.rotation);
+                                GameObject go = Instantiate(bb.gameObject, bb.transform.position, bb.transform.rotation);
                                 go.transform.SetParent(slotpos);
                                 go.name = "propImage(" + i.ToString() + "_" + k.ToString() + ")";
                                 break;
@@ -1383,7 +1377,7 @@ namespace ZenmeVan
                         {
                             if (bb.gameObject.GetComponent<Image>().sprite.texture.name == getImName)
                             {
-                                GameObject go = (GameObject)Instantiate(bb.gameObject, bb.transform.position, bb.transform.rotation);
+                                GameObject go = Instantiate(bb.gameObject, bb.transform.position, bb.transform.rotation);
                                 go.transform.SetParent(slotpos);
                                 go.name = "propImage(" + i.ToString() + "_" + k.ToString() + ")";
                                 break;
@@ -1393,7 +1387,7 @@ namespace ZenmeVan
                         {
                             if (bb.gameObject.GetComponent<Image>().sprite.texture.name == getImName)
                             {
-                                GameObject go = (GameObject)Instantiate(bb.gameObject, bb.transform.position, bb.transform.rotation);
+                                GameObject go = Instantiate(bb.gameObject, bb.transform.position, bb.transform.rotation);
                                 go.transform.SetParent(slotpos);
                                 go.name = "propImage(" + i.ToString() + "_" + k.ToString() + ")";
                                 break;
@@ -1581,7 +1575,7 @@ namespace ZenmeVan
                     // picked.
                     int rand_img = UnityEngine.Random.Range(0, t_baseImages.Length);
 
-                    GameObject go = (GameObject)Instantiate(t_baseImages[rand_img].gameObject,
+                    GameObject go = Instantiate(t_baseImages[rand_img].gameObject,
                                         t_baseImages[rand_img].transform.position, 
                                         t_baseImages[rand_img].transform.rotation);
 

@@ -232,18 +232,14 @@ namespace ZenmeVan
 
         bool checkForStraight(List<Vector2> dataList)
         {
-            bool result = false;
             bool sameSuit = false;
-            result = gotSequenceOfFiveOrFlush(dataList, out sameSuit);
-            return result;
+            return gotSequenceOfFiveOrFlush(dataList, out sameSuit);
         }
         bool checkForFlush(List<Vector2> dataList)
         {
-            bool result = false;
             bool sameSuit = false;
             gotSequenceOfFiveOrFlush(dataList, out sameSuit);
-            result = sameSuit;
-            return result;
+            return sameSuit;
         }
         /// <summary>
         /// Same approach as two pair, but with a triple first. For example, Q,Q,Q,5,5 removes the
@@ -298,7 +294,6 @@ namespace ZenmeVan
         /// </summary>
         bool checkForPoker(List<Vector2> dataList)
         {
-            bool result = false;
             bool check = false;
             foreach (Vector2 tmpV2 in dataList)
             {
@@ -320,14 +315,12 @@ namespace ZenmeVan
                 }
             }
 
-            result = check;
-            return result;
+            return check;
         }
         bool checkForStraightFlush(List<Vector2> dataList)
         {
-            bool result = false;
             bool sameSuit = false;
-            result = gotSequenceOfFiveOrFlush(dataList, out sameSuit);
+            bool result = gotSequenceOfFiveOrFlush(dataList, out sameSuit);
             if (result)
             {
                 result = sameSuit;
@@ -379,12 +372,7 @@ namespace ZenmeVan
             }
             sameSuit = check;
 
-            var sortedResults = data.OrderBy<Vector2, float>(element => element.y);
-            List<Vector2> tmpList = new List<Vector2>();
-            foreach (Vector2 tmpV2 in sortedResults)
-            {
-                tmpList.Add(tmpV2);
-            }
+            List<Vector2> tmpList = data.OrderBy(element => element.y).ToList();
 
             int startingCheck = (int)tmpList[0].y;
             if (startingCheck > 9)

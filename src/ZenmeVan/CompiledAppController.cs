@@ -73,7 +73,7 @@ namespace ZenmeVan
 
 		void Start () 
 		{
-			TextMessagePlayerCoins.text = ZenmeVan.BBStaticCommon.getCashValueFromFloat(PlayerPrefs.GetFloat ("PLAYER_CASH"));
+			TextMessagePlayerCoins.text = BBStaticCommon.getCashValueFromFloat(PlayerPrefs.GetFloat ("PLAYER_CASH"));
 			checkIfCanPlay ();
 		}
 
@@ -268,26 +268,11 @@ namespace ZenmeVan
 		
 		IEnumerator executeApkrequest()
 		{
-			bool uploadFileSuccess = false;
-			string toCheckPrefix = string.Empty;
-			string FileIdentifier = string.Empty;
-			string _gameName = string.Empty;
-			string _gameType = string.Empty;
-			string _table = string.Empty;
-			string personalIconFile = string.Empty;
-
 			GameObject.Find ("TextMessageOnCommandView").GetComponent<Text> ().text = "Please Wait ...";
 
 			yield return new WaitForEndOfFrame();
-						
-				toCheckPrefix = string.Empty;								
-				FileIdentifier = string.Empty;
-				_gameName = gameName;
-				_gameType = "FLAPPY";
 
-				_table = "apk_buffer";
-
-				Debug.Log ("*************** _gameName : " +_gameName + " tmpEMail : " + mailOne);
+				Debug.Log ("*************** _gameName : " + gameName + " tmpEMail : " + mailOne);
 
 				Debug.Log ("starting web.Upload");
 				StartCoroutine (packAndSendFilesToUpload());
@@ -296,14 +281,14 @@ namespace ZenmeVan
 		// Pack All Files In One File
 		IEnumerator packAndSendFilesToUpload()
 		{
-			string[] allFiles = ZenmeVan.BBStaticCommon.getAllFileInGameDir("SlotData*");
+			string[] allFiles = BBStaticCommon.getAllFileInGameDir("SlotData*");
             List<string> filesNamesContainer = new List<string>();
 
 			for(int i = 0; i < allFiles.Length; i++){
 				filesNamesContainer.Add (allFiles [i]);
 			}
-			string fileName = ZenmeVan.BBStaticCommon.getRandUniqueIdentifier () + "_SLOT_" + PlayerPrefs.GetString ("countryCode") + "_" + PlayerPrefs.GetString ("PlayerNickName") + "_" + gameName;
-			ZenmeVan.BBStaticCommon.saveStringList (filesNamesContainer, fileName); // Save File List With Paths Inside The Original File.
+			string fileName = BBStaticCommon.getRandUniqueIdentifier () + "_SLOT_" + PlayerPrefs.GetString ("countryCode") + "_" + PlayerPrefs.GetString ("PlayerNickName") + "_" + gameName;
+			BBStaticCommon.saveStringList (filesNamesContainer, fileName); // Save File List With Paths Inside The Original File.
 
 			yield return StartCoroutine (uploadFile (Application.persistentDataPath + "/" + fileName, fileName));
 		}
@@ -328,7 +313,7 @@ namespace ZenmeVan
 				
 				Debug.Log("uploadFile result : " + w.text);
 
-				List<string> filesList = ZenmeVan.BBStaticCommon.getStringList (Path.GetFileName (nameAndPath));
+				List<string> filesList = BBStaticCommon.getStringList (Path.GetFileName (nameAndPath));
                 for (int i = 0; i < filesList.Count; i++)
                 {
                     WWW tmpLocalFile = new WWW("file://" + filesList[i]);
@@ -416,9 +401,7 @@ namespace ZenmeVan
 			string _table = "apk_buffer";
 			
 			StartCoroutine(
-				BBStaticCommon.insertNewApkrequest(_table ,pgtdr.uniqueId, tmpEMail, pgtdr, ( value2 => {
-	            	bool executed = value2;
-					
+				BBStaticCommon.insertNewApkrequest(_table ,pgtdr.uniqueId, tmpEMail, pgtdr, ( executed => {
 					Debug.Log ("insertNewApkrequest Result---> : " + executed);
 
 					if (executed) {
