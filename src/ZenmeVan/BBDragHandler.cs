@@ -83,7 +83,7 @@ namespace ZenmeVan
                 
                 transform.SetParent(eventData.pointerEnter.transform);
 
-                transform.gameObject.name = transform.gameObject.name.Split('(')[0] + "(" + getValueBetweenChar('(', ')', eventData.pointerEnter.name) + ")";                
+                transform.gameObject.name = transform.gameObject.name.Split('(')[0] + "(" + BBStaticCommon.getValueBetweenChar('(', ')', eventData.pointerEnter.name) + ")";                
             }
         }
         #endregion
@@ -109,7 +109,7 @@ namespace ZenmeVan
             // the palette so the symbol stays available. Symbols already on a rotor just move.
             if (!transform.parent.name.Contains("SlotRotor") && renewImage)
             {
-                GameObject copyObj = Instantiate(transform.gameObject, transform.position, transform.rotation) as GameObject;
+                GameObject copyObj = Instantiate(transform.gameObject, transform.position, transform.rotation);
 
                 copyObj.transform.SetParent(originalParent);
                 copyObj.name = "propImage";
@@ -126,26 +126,5 @@ namespace ZenmeVan
             GetComponent<CanvasGroup>().blocksRaycasts = false;
         }
         #endregion
-
-
-        /// <summary>
-        /// Returns the text between the first occurrence of each char, e.g. "A(1_2)" gives "1_2".
-        /// </summary>
-        string getValueBetweenChar(char first, char second, string completeString)
-        {
-            string result = string.Empty;
-            int firstPos = 0;
-            int secondPos = 0;
-            if (completeString.IndexOf(first) != -1)
-            {
-                firstPos = completeString.IndexOf(first);
-            }
-            if (completeString.IndexOf(second) != -1)
-            {
-                secondPos = completeString.IndexOf(second);
-            }
-            result = completeString.Substring(firstPos + 1, secondPos - firstPos - 1);
-            return result;
-        }
     }
 }//end namespace
