@@ -71,12 +71,12 @@ namespace ZenmeVan
         public string currentPersonalImageToSetName;
         [HideInInspector]
         public string currentPersonalImageToSetSlotIDX;
-        string currentPersonalImageToSetButtonGameOJName;
+        string currentPersonalImageToSetButtonGameObjectName;
 
         /// <summary>
         /// Holds only the Load buttons, so they can all be disabled once one layout is loaded.
         /// </summary>
-        List<GameObject> dinamicButtonsList = new List<GameObject>();
+        List<GameObject> dynamicButtonsList = new List<GameObject>();
 
         /// <summary>
         /// Set from outside before the single-slot panel is saved. Its name is stored as the
@@ -177,7 +177,7 @@ namespace ZenmeVan
                     }
                     // Rebuilds the saved-layout list and locks the pay-table columns that the
                     // chosen rotor count cannot reach.
-                    popolateCreatedAssets();
+                    populateCreatedAssets();
                     setPayTableSliders();
 
                     // The random fill needs the rotors already activated and renamed, so it must
@@ -315,7 +315,7 @@ namespace ZenmeVan
             // With no saved files the list panel is left untouched.
             if (allFiles.Length > 0)
             {
-                popolateCreatedAssets();
+                populateCreatedAssets();
             }
 
             Debug.Log("Starting----->> 4");
@@ -350,7 +350,7 @@ namespace ZenmeVan
         /// <summary>
         /// Rebuilds one row per saved layout from its file name alone, without reading the file.
         /// </summary>
-        void popolateCreatedAssets()
+        void populateCreatedAssets()
         {
             GameObject prefabItem = Resources.Load("CreatedAssetDataItem") as GameObject;
             GameObject contentItem = GameObject.Find("ContentCreatedassetDataRoot");
@@ -365,7 +365,7 @@ namespace ZenmeVan
             List<string> checkDuplicate = new List<string>();
             foreach (string s in generalSettingsData.createdRotorNames)
             {
-                Debug.Log ("popolateCreatedAssets -> generalSettingsData.createdRotorNames : " + s);
+                Debug.Log ("populateCreatedAssets -> generalSettingsData.createdRotorNames : " + s);
 
                 // The file name is "SlotData_<owner>_<id>_<name>_<rotors>", so the split gives
                 // [1]=owner, [3]=name and [4]=rotor count. The owner and name are saved without
@@ -387,7 +387,7 @@ namespace ZenmeVan
                 g.transform.Find("ButtonDeleteAsset").GetComponent<Button>().gameObject.name = "Delete_" + s;
 
                 // The button was just renamed, so it is found again under its new name.
-                dinamicButtonsList.Add(g.transform.Find("Load_" + s).GetComponent<Button>().gameObject);
+                dynamicButtonsList.Add(g.transform.Find("Load_" + s).GetComponent<Button>().gameObject);
             }
 
         }
@@ -398,20 +398,20 @@ namespace ZenmeVan
 
             // The "Load_" prefix adds one segment. Index 4 is therefore the layout name, for
             // example "Load_SlotData_P_U_Reels_3" gives "Reels".
-            string[] retVal = _go.name.Split('_');
-            switch (retVal[0])
+            string[] nameParts = _go.name.Split('_');
+            switch (nameParts[0])
             {
                 case "Load":
                     {
                         // Locks creation and every other Load button, so only one layout is loaded
                         // per scene session.
                         BBStaticCommon.setButton(GameObject.Find("ButtonCreateRotor"), false);
-                        foreach (GameObject go in dinamicButtonsList)
+                        foreach (GameObject go in dynamicButtonsList)
                         {
                             BBStaticCommon.setButton(go, false);
                         }
 
-                        string nameToLoad = retVal[4];
+                        string nameToLoad = nameParts[4];
 
                         List<string> tmpAllFiles = new List<string>();
                         // Every saved file whose name segment matches is loaded in turn. If two
@@ -420,9 +420,9 @@ namespace ZenmeVan
                         {
                             Debug.Log("---------------------------------->> tmpToLoad s : " + s + " nameToLoad : " + nameToLoad);
 
-                            string[] tpmRet = s.Split('_');
+                            string[] fileNameParts = s.Split('_');
 
-                            if (tpmRet[3].Equals(nameToLoad))
+                            if (fileNameParts[3].Equals(nameToLoad))
                             {
                                 tmpAllFiles.Add(s);
                             }
@@ -432,7 +432,7 @@ namespace ZenmeVan
                         {
                             Debug.Log("gotDynamicButtonClick : " + _go.name + " tmpToLoad : " + s);
 
-                            popolateScriptableAssets(s);
+                            populateScriptableAssets(s);
                         }
                         // Taken from the loaded data, which has to be populated before the rotors
                         // and pay table are rebuilt below.
@@ -448,8 +448,8 @@ namespace ZenmeVan
                         GameObject.Find("ToggleSetMobileMode").GetComponent<Toggle>().isOn = currentCompleteSlotMachineData.isMobileMode;
 
 
-                        GameObject go_111 = GameObject.Find("ImageRotorColor");
-                        go_111.GetComponent<Image>().color = currentCompleteSlotMachineData.rotorColor;
+                        GameObject imageRotorColor = GameObject.Find("ImageRotorColor");
+                        imageRotorColor.GetComponent<Image>().color = currentCompleteSlotMachineData.rotorColor;
 
                         Debug.Log("ImageRotorColor : " + currentCompleteSlotMachineData.rotorColor);
 
@@ -457,7 +457,7 @@ namespace ZenmeVan
 
                         // Rotors are rebuilt before the pay table, and loadPayTable also re-locks
                         // the out-of-range slider columns.
-                        popolateLoadedSlots();
+                        populateLoadedSlots();
                         loadPayTable();
 
                         BBStaticCommon.setButton(GameObject.Find("ButtonSaveRotor"), true);
@@ -509,7 +509,7 @@ namespace ZenmeVan
         /// line is "#KEY=value#". All '#' are removed and the text is split on '=', so values must
         /// not contain '=' or '#'.
         /// </summary>
-        void popolateScriptableAssets(string fileName)
+        void populateScriptableAssets(string fileName)
         {
 			List<string> retVal = BBStaticCommon.getStringList(fileName);
 
@@ -1193,7 +1193,7 @@ namespace ZenmeVan
 		}
 
 		/// <summary>
-		/// Writes one "#KEY=value#" line per setting, in the format popolateScriptableAssets reads
+		/// Writes one "#KEY=value#" line per setting, in the format populateScriptableAssets reads
 		/// back.
 		/// </summary>
 		void exportDataToFile()
@@ -1338,7 +1338,7 @@ namespace ZenmeVan
         /// texture name matches. It then activates the rotors, so it must not run after a fresh
         /// create.
         /// </summary>
-        void popolateLoadedSlots()
+        void populateLoadedSlots()
         {
             BBDragHandler[] images01 = GameObject.Find("PanelToDragSpritesContainer_1").GetComponentsInChildren<BBDragHandler>();
             BBDragHandler[] images02 = GameObject.Find("PanelToDragSpritesContainer_2").GetComponentsInChildren<BBDragHandler>();
@@ -1449,9 +1449,9 @@ namespace ZenmeVan
         /// </summary>
         void gotButtonOnSlotContainer(GameObject _go)
         {
-            string[] retVal = _go.name.Split('_');
-            string buttonName = retVal[0];
-            string slotIdx = retVal[1];
+            string[] nameParts = _go.name.Split('_');
+            string buttonName = nameParts[0];
+            string slotIdx = nameParts[1];
             switch (buttonName)
             {
                 case "ButtonOnSlotContainerImageUp":
@@ -1459,7 +1459,7 @@ namespace ZenmeVan
                         currentPersonalImageToSetName = "Image On Slot Rotor ABOVE";
 
                         currentPersonalImageToSetSlotIDX = slotIdx;
-                        currentPersonalImageToSetButtonGameOJName = "SlotRotorPosImageAbove_" + slotIdx;
+                        currentPersonalImageToSetButtonGameObjectName = "SlotRotorPosImageAbove_" + slotIdx;
                         
 						PanelSetPersonalImage.SetActive(true);
 
@@ -1471,7 +1471,7 @@ namespace ZenmeVan
                         currentPersonalImageToSetName = "Image On Slot Rotor BELOW";
 
                         currentPersonalImageToSetSlotIDX = slotIdx;
-                        currentPersonalImageToSetButtonGameOJName = "SlotRotorPosImageBelow_" + slotIdx;
+                        currentPersonalImageToSetButtonGameObjectName = "SlotRotorPosImageBelow_" + slotIdx;
                         
 						PanelSetPersonalImage.SetActive(true);
 
@@ -1494,7 +1494,7 @@ namespace ZenmeVan
         /// </summary>
         public void setPersonalImage(Texture2D tex)
         {
-            GameObject.Find(currentPersonalImageToSetButtonGameOJName).GetComponent<RawImage>().texture = tex;
+            GameObject.Find(currentPersonalImageToSetButtonGameObjectName).GetComponent<RawImage>().texture = tex;
 
             if (currentPersonalImageToSetName.Contains("ABOVE"))
             {
@@ -1512,15 +1512,15 @@ namespace ZenmeVan
         /// </summary>
         public void setPayTableValues(int[] retData)
         {
-			int rez_Val = 0;
+			int rowsWithSprite = 0;
 
 			for (int k = 0; k < 20; k++) {
 				if (currentCompleteSlotMachineData.payTableData [k].spriteName == paySlotImgIdentifier.name) {
-					rez_Val++;
+					rowsWithSprite++;
 				}
 			}
 
-			if (rez_Val > 0)
+			if (rowsWithSprite > 0)
 				return;
 			
             currentCompleteSlotMachineData.payTableData [(int)paySlotIdentifier.x].got_1 = retData [0];

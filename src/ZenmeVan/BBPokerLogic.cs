@@ -178,8 +178,8 @@ namespace ZenmeVan
             bool anyTwo = false;
             foreach (Vector2 tmpV2 in dataList)
             {
-                bool checkCheckForTwo = checkSameCardValueFor(2, tmpV2.y, dataList);
-                if (checkCheckForTwo)
+                bool checkForTwo = checkSameCardValueFor(2, tmpV2.y, dataList);
+                if (checkForTwo)
                 {
                     twoV2 = tmpV2;
                     anyTwo = true;
@@ -202,11 +202,11 @@ namespace ZenmeVan
                 }
                 foreach (Vector2 tmpV2 in tmpList)
                 {
-                    bool checkCheckForTwo = checkSameCardValueFor(2, tmpV2.y, tmpList);
-                    if (checkCheckForTwo)
+                    bool checkForTwo = checkSameCardValueFor(2, tmpV2.y, tmpList);
+                    if (checkForTwo)
                     {
                         result = true;
-                        Debug.Log("checkForTwoPair checkCheckForTwo : " + tmpV2);
+                        Debug.Log("checkForTwoPair checkForTwo : " + tmpV2);
                         break;
                     }
                 }
@@ -277,11 +277,11 @@ namespace ZenmeVan
                 }
                 foreach (Vector2 tmpV2 in tmpList)
                 {
-                    bool checkCheckForTwo = checkSameCardValueFor(2, tmpV2.y, tmpList);
-                    if (checkCheckForTwo)
+                    bool checkForTwo = checkSameCardValueFor(2, tmpV2.y, tmpList);
+                    if (checkForTwo)
                     {
                         result = true;
-                        Debug.Log("checkForFullHouse checkCheckForTwo : " + tmpV2);
+                        Debug.Log("checkForFullHouse checkForTwo : " + tmpV2);
                         break;
                     }
                 }
@@ -329,10 +329,10 @@ namespace ZenmeVan
         }
 
         /// <summary>
-        /// True when at least sameNumberLenght cards share cardValue, because counting stops at
+        /// True when at least sameNumberLength cards share cardValue, because counting stops at
         /// that number. Four of a kind therefore also passes for 2 and 3.
         /// </summary>
-        bool checkSameCardValueFor(int sameNumberLenght, float cardValue, List<Vector2> dataList)
+        bool checkSameCardValueFor(int sameNumberLength, float cardValue, List<Vector2> dataList)
         {
             bool result = false;
             int counter = 0;
@@ -341,7 +341,7 @@ namespace ZenmeVan
                 if (tmpV2.y == cardValue)
                 {
                     counter++;
-                    if (counter == sameNumberLenght)
+                    if (counter == sameNumberLength)
                     {
                         result = true;
                         break;

@@ -55,7 +55,7 @@ namespace ZenmeVan{
 		void Start()
 		{ 
 
-			for (int i = 0; i < 3; i++) {
+			for (int i = 0; i < coinsSpawnPositions.Length; i++) {
 				coinsSpawnPositions [i] = transform.Find ("PaySpawnCoins/PaySpawnCoinsPos_" + i.ToString ());
 			}
 
@@ -236,7 +236,7 @@ namespace ZenmeVan{
 			{
 				// The integer overload excludes the upper bound, so 0 to 2 picks any of the three
 				// spawn points.
-				int pos = UnityEngine.Random.Range (0, 3);
+				int pos = UnityEngine.Random.Range (0, coinsSpawnPositions.Length);
 				GameObject _coin = Instantiate (coin, coinsSpawnPositions [pos].position, coin.transform.rotation);
 				// Each coin destroys itself after six seconds.
 				Destroy (_coin, 6f);

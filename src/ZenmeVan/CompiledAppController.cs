@@ -383,25 +383,25 @@ namespace ZenmeVan
 				admobYesNo = "N=0=0=False=" + PlayerPrefs.GetString("playerIpAddr") + "=" + Application.sandboxType.ToString() + "=" + Environment.UserName + "=SLOT";
 			}
 			Debug.Log("countryCode >>>>>>>>>>>>>>>>>>>>>>>>>>>>> : " + PlayerPrefs.GetString ("countryCode"));
-			BBStaticCommon.PlayerGameTableAllRows pgtdr = new BBStaticCommon.PlayerGameTableAllRows();
-			pgtdr.name = PlayerPrefs.GetString("PlayerNickName");
-			pgtdr.country = PlayerPrefs.GetString ("countryCode");
-			pgtdr.description = gameVersion + "=" + gameVersionCode + "=" + requestType + "=" + admobYesNo;
-			pgtdr.es2FileIdentifier = "NULL";
-			pgtdr.gameIcon = iconCode.ToString();
-			pgtdr.gameName = gameName;
-			pgtdr.gameType = "SLOT";
-			pgtdr.levelCode = "0";
-			pgtdr.sceneName =  Application.loadedLevelName;
-			pgtdr.uniqueId = BBStaticCommon.getRandUniqueIdentifier();
-			pgtdr.userIcon = "0";
-			pgtdr.isMultilevel = "0";
+			BBStaticCommon.PlayerGameTableAllRows requestRow = new BBStaticCommon.PlayerGameTableAllRows();
+			requestRow.name = PlayerPrefs.GetString("PlayerNickName");
+			requestRow.country = PlayerPrefs.GetString ("countryCode");
+			requestRow.description = gameVersion + "=" + gameVersionCode + "=" + requestType + "=" + admobYesNo;
+			requestRow.es2FileIdentifier = "NULL";
+			requestRow.gameIcon = iconCode.ToString();
+			requestRow.gameName = gameName;
+			requestRow.gameType = "SLOT";
+			requestRow.levelCode = "0";
+			requestRow.sceneName =  Application.loadedLevelName;
+			requestRow.uniqueId = BBStaticCommon.getRandUniqueIdentifier();
+			requestRow.userIcon = "0";
+			requestRow.isMultilevel = "0";
 			
 			string tmpEMail = mailOne;
 			string _table = "apk_buffer";
 			
 			StartCoroutine(
-				BBStaticCommon.insertNewApkrequest(_table ,pgtdr.uniqueId, tmpEMail, pgtdr, ( executed => {
+				BBStaticCommon.insertNewApkrequest(_table ,requestRow.uniqueId, tmpEMail, requestRow, ( executed => {
 					Debug.Log ("insertNewApkrequest Result---> : " + executed);
 
 					if (executed) {
