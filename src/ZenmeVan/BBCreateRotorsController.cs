@@ -1079,7 +1079,7 @@ namespace ZenmeVan
                 }
             }
 			// Distinct sprites in rotor-then-child order. The first 20 become the pay-table rows.
-			List<Sprite> lastSpriteList = new List<Sprite> ();
+			List<Sprite> distinctSprites = new List<Sprite> ();
 
 			for (int k = 0; k < currentNumberOfRotors; k++) {
 				Transform rotorTrans = GameObject.Find ("PaneltableGameContainerSlot_" + k.ToString()).transform;
@@ -1098,8 +1098,8 @@ namespace ZenmeVan
 
 					currentGameDataScriptableList [s_idx].spritesList [s_pos] =  im.gameObject.GetComponent<Image> ().sprite;
 
-					if (lastSpriteList.Contains (currSprite) == false) {
-						lastSpriteList.Add (currSprite);
+					if (distinctSprites.Contains (currSprite) == false) {
+						distinctSprites.Add (currSprite);
 					}
 				}
 				// One size applies to every position of every rotor. The fields hold dot-decimal
@@ -1153,9 +1153,9 @@ namespace ZenmeVan
 									}
 								}
 				
-								if (k < lastSpriteList.Count) {
-					currentCompleteSlotMachineData.payTableData [k]._sprite = lastSpriteList [k];
-					currentCompleteSlotMachineData.payTableData [k].spriteName = lastSpriteList [k].texture.name;
+								if (k < distinctSprites.Count) {
+					currentCompleteSlotMachineData.payTableData [k]._sprite = distinctSprites [k];
+					currentCompleteSlotMachineData.payTableData [k].spriteName = distinctSprites [k].texture.name;
 					}
 							}
 						}
@@ -1680,7 +1680,7 @@ namespace ZenmeVan
         /// </summary>
         bool checkCanSave()
         {
-            bool goOut = true;
+            bool canSave = true;
             //ciclo di check degli slot container
 
             for (int k = 0; k < currentNumberOfRotors; k++)
@@ -1688,27 +1688,27 @@ namespace ZenmeVan
                 for (int i = 0; i < 20; i++)
                 {
                     GameObject cGO = rotorsRootList[k].transform.Find("Viewport/Content/PaneltableGameContainerSlot_" + k.ToString() + "/SlotRotorPos (" + i.ToString() + "_" + k.ToString() + ")").gameObject;
-                    Transform trSlotPos = cGO.transform.Find("propImage(" + i.ToString() + "_" + k.ToString() + ")");
-					if (trSlotPos != null)
+                    Transform placedImage = cGO.transform.Find("propImage(" + i.ToString() + "_" + k.ToString() + ")");
+					if (placedImage != null)
                     {
                         Debug.Log("currGO : " + cGO.name + " TRUE");
                     }
                     else
                     {
                         Debug.Log("currGO : " + cGO.name + " FALSE");
-                        goOut = false;
+                        canSave = false;
                         break;
                     }
 
                 }
 
-                if (goOut == false)
+                if (canSave == false)
                     break;
             }
 
-            Debug.Log("--------------------->>>> checkCanSave : " + goOut);
+            Debug.Log("--------------------->>>> checkCanSave : " + canSave);
 
-            return goOut;
+            return canSave;
         }
 
         /// <summary>
